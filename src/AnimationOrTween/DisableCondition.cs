@@ -1,0 +1,12 @@
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// Disable condition enumeration.
+	/// </summary>
+	public enum DisableCondition
+	{
+		DisableAfterReverse = -1,
+		DoNotDisable = 0,
+		DisableAfterForward = 1,
+	}
+}
