@@ -51,7 +51,7 @@ public static class Player
             case "gui": GUI.clicked = argument; Engine.Frame(); break;
             case "scene":
                 if (!Engine.scenes.ContainsKey(argument)) Console.WriteLine("no scene " + argument);
-                else { Application.LoadLevel(argument); Engine.Frame(); }
+                else { Application.LoadLevel(argument); Engine.Frame(); Engine.Frame(); }
                 break;
             case "show": Show(); break;
             case "prefs":

@@ -93,7 +93,9 @@ public class UseAndroidMethod : MonoBehaviour {
 	public static  void facebook(){
 		
 		if (Application.platform == RuntimePlatform.Android) {
-			
+			AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+			jo.Call ("facebook");
 		}
 	}
 	
@@ -112,7 +114,9 @@ public class UseAndroidMethod : MonoBehaviour {
 	public static  void Rate(){
 		
 		if (Application.platform == RuntimePlatform.Android) {
-			
+			AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject> ("currentActivity");
+			jo.Call ("rate");
 		}
 	}
 	//--pay

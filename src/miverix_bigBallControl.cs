@@ -50,6 +50,7 @@ public class miverix_bigBallControl : MonoBehaviour {
         }
 
         changCount = miverix_playgame.getInstance().changCount;
+        isFlashing = miverix_playgame.getInstance().Isflashing;
 
 
 
@@ -149,6 +150,8 @@ public class miverix_bigBallControl : MonoBehaviour {
                     {
                         flashingCount = 0;
                     }
+                    foreach (GameObject ball in miverix_playgame.getInstance().outsmallballs)
+                        ball.GetComponentInChildren<localRotation>().closeflashing(flashingCount == 1);
                 }
             }
         }

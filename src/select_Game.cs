@@ -9,6 +9,10 @@ public class select_Game : MonoBehaviour {
 	public GameObject[] _levelID;
 	private int gotoCount=0;
 	void Start () {
+		if(PlayerPrefs.GetInt("two")==1){
+			_position[1].GetComponent<UIButton>().normalSprite="dgq_2";
+			_levelID[1].SetActive(true);
+		}
 		if(PlayerPrefs.GetInt("three")==1){
 			_position[2].GetComponent<UIButton>().normalSprite="dgq_3";
 			_levelID[2].SetActive(true);
