@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
             string[] found = Directory.Exists(folder) ? Directory.GetFiles(folder, Path.GetFileName(path) + ".*") : new string[0];
-            return found.Length == 0 ? null : new TextAsset { name = path, text = File.ReadAllText(found[0]) };
+            return found.Length == 0 ? null : new TextAsset { text = File.ReadAllText(found[0]) };
         }
     }
 
