@@ -23,7 +23,7 @@ public class loading : MonoBehaviour {
         {
            int  day = DateTime.Now.DayOfYear;
             int oldDay = PlayerPrefs.GetInt("overDay");
-            if (day > oldDay)//跨天了
+            if (day != oldDay)//跨天了
             {
                 PlayerPrefs.SetInt("miverixLife", 30);
                 PlayerPrefs.SetInt("lifeOver", 0);
@@ -91,7 +91,7 @@ public class loading : MonoBehaviour {
     public void loogend()
     {
         logo.GetComponent<TweenAlpha>().PlayReverse();
-        EventDelegate.Remove(logo.GetComponent<TweenAlpha>().onFinished, gpLogoend);
+        EventDelegate.Remove(logo.GetComponent<TweenAlpha>().onFinished, loogend);
         EventDelegate.Add(logo.GetComponent<TweenAlpha>().onFinished, startGame);
     }
 
