@@ -29,6 +29,7 @@ public class Jobs : Game
     [InlineData(2, 0, 20)]
     [InlineData(3, 0, 30)]
     [InlineData(0, 1, 30)]
+    [InlineData(0, -1, 30)] // ran out late last year: a day of the year after today's
     public void LivesRefillAtStartUpAfterTheyRanOut(int hoursAgo, int daysAgo, int lives)
     {
         DateTime now = DateTime.Now;
