@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 /// <summary>
 /// Level controller and singleton; settings come from the level's XML in Awake, so the ball counts
 /// it sets are used when Start builds the balls.
@@ -390,16 +391,16 @@ public class miverix_playgame : MonoBehaviour {
 					angleSpeed=new float[changCount];
 				}
 				if(xn2.Name=="ballsEmitSpeed"){
-					ballsEmitSpeed=float.Parse(xn2.InnerText);
+					ballsEmitSpeed=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 				}
 				// Entries are taken only in sequence order: time1, time2 and so on, up to
 				// changCount; an entry out of order is skipped.
 				if(xn2.Name=="time"+forTimeID&&forTimeID<=changCount){
-					time1[forTimeID-1]=float.Parse(xn2.InnerText);
+					time1[forTimeID-1]=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					forTimeID++;
 				}
 				if (xn2.Name == "angleSpeed"+forAngeleID&&forAngeleID<=changCount) {
-					angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText);
+					angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					forAngeleID++;
 				}
 				if (xn2.Name == "originBall") {
@@ -409,7 +410,7 @@ public class miverix_playgame : MonoBehaviour {
 					outballsNum = int.Parse (xn2.InnerText);
 				}
 				if(xn2.Name=="needTime"){
-					needTime=float.Parse(xn2.InnerText);
+					needTime=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 				}
 				if(xn2.Name=="IsReverseDIR"){
 					if(int.Parse (xn2.InnerText)==1){
@@ -439,7 +440,7 @@ public class miverix_playgame : MonoBehaviour {
 				// earlier. The same holds for scaleTime and flashingTime.
 				if(Isdelay){
 					if(xn2.Name=="delayTime"){
-						delayTime=float.Parse(xn2.InnerText);
+						delayTime=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					}
 					if(xn2.Name=="delayReplace"){
 						if(int.Parse (xn2.InnerText)==1){
@@ -450,7 +451,7 @@ public class miverix_playgame : MonoBehaviour {
 					}
 				}
 				if(xn2.Name=="scaleTime"&&IsScale){
-					scaleTime=float.Parse(xn2.InnerText);
+					scaleTime=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 				}
 				if(xn2.Name=="Isflashing"){
 					if(int.Parse (xn2.InnerText)==1){
@@ -461,28 +462,28 @@ public class miverix_playgame : MonoBehaviour {
 				}
 				if(Isflashing){
 					if(xn2.Name=="flashingTime"){
-						flashingTime=float.Parse(xn2.InnerText);
+						flashingTime=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					}
 				}
 				if(modeType==3){
 					if (xn2.Name == "angleSpeedmin") {
 						// In mode 3 the min/max pairs fill the next two slots, which needs
 						// changCount to allow room for them.
-						angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText);
+						angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 						forAngeleID++;
 					}
 					if (xn2.Name == "angleSpeedmax") {
-						angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText);
+						angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					}
 					if(xn2.Name=="timemin"){
-						time1[forTimeID-1]=float.Parse(xn2.InnerText);
+						time1[forTimeID-1]=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 						forTimeID++;
 					}
 					if(xn2.Name=="timemax"){
-						time1[forTimeID-1]=float.Parse(xn2.InnerText);
+						time1[forTimeID-1]=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					}
 					if(xn2.Name=="touchTime"){
-						touchTime=float.Parse(xn2.InnerText);
+						touchTime=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					}
 				}
 			} 

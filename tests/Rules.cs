@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -27,6 +28,12 @@ public class Rules : Game
         Assert.Equal(new float[] { 20, 100 }, game.angleSpeed);
         Assert.Equal(new float[] { 1, 2 }, game.time1);
         Assert.Equal(0.5f, game.touchTime);
+        CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try { Assert.Equal(0.25f, Parse("<ballsEmitSpeed>0.25</ballsEmitSpeed>").ballsEmitSpeed); }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
