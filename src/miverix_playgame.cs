@@ -94,9 +94,7 @@ public class miverix_playgame : MonoBehaviour {
 			outsmallballs[i-1].transform.Find("blackCircle").GetComponent<SpriteRenderer>().color=new Color((r/255),(g/255),(b/255));
 		}
 		if(inballsNum!=0){
-			// 360/inballsNum is integer division, so the spacing is truncated: with 7 balls it is
-			// 51 degrees and leaves a 54 degree gap.
-			int degree=Mathf.RoundToInt(360/inballsNum);
+			float degree=360f/inballsNum;
 			for(int i=1;i<=inballsNum;i++){
 				GameObject gameObject;
 				if(i==1){
