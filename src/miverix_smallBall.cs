@@ -42,7 +42,7 @@ public class miverix_smallBall : MonoBehaviour {
 		if(GameState.m_currentState==GameState._currentState.Win){
 			// Moves along the direction from the origin, so every ball flies outward away from the
 			// centre.
-			transform.Translate(transform.position.normalized*0.9f);
+			transform.Translate(transform.position.normalized*0.9f,Space.World);
 			return;
 		}
 		//游戏失败，小球继续转以表敬意

@@ -11,6 +11,7 @@ namespace UnityEngine
     public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public enum KeyCode { Escape }
     public enum TouchPhase { Began, Stationary, Ended }
+    public enum Space { World, Self }
     public struct Touch { public TouchPhase phase; }
 
     public static class Application

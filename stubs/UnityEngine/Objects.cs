@@ -152,8 +152,8 @@ namespace UnityEngine
             position = point + Turn(position - point, axis.z * degrees);
             localAngle += axis.z * degrees;
         }
-        // Moves along the object's own axes.
-        public void Translate(Vector3 translation) { position = position + Turn(translation, angle); }
+        // Moves along the object's own axes, or the world's.
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) { position = position + (relativeTo == Space.World ? translation : Turn(translation, angle)); }
         public Transform Find(string childName) { return children.Find(c => c.name == childName); }
 
         static Vector3 Turn(Vector3 v, float degrees)
