@@ -8,15 +8,15 @@ public class UmengManager : MonoBehaviour {
 		Umeng.Analytics.onResume(Umeng.Analytics.AppKey , Umeng.Analytics.ChannelId);
 	}
 
-	void OnApplicationPause() {
+	void OnApplicationPause(bool pauseStatus) {
 
-		if(isPause) {
+		if(pauseStatus) {
 			Umeng.Analytics.onPause();
 		} else {
 			Umeng.Analytics.onResume(Umeng.Analytics.AppKey , Umeng.Analytics.ChannelId);
 		}
 
-		isPause = !isPause; 
+		isPause = pauseStatus; 
 	} 
 
 	void OnApplicationQuit() {
