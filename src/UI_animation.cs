@@ -33,9 +33,9 @@ public class UI_animation : MonoBehaviour {
 
 		/*Life Count*/
 		if (PlayerPrefs.GetInt ("isCleanLIfe") == 0) {
-			label_Life.GetComponent<UILabel>().text = "Life: "+PlayerPrefs.GetInt("miverixLife").ToString();
+			label_Life.text = "Life: "+PlayerPrefs.GetInt("miverixLife").ToString();
 		} else {
-			label_Life.GetComponent<UILabel>().gameObject.SetActive(false);
+			label_Life.gameObject.SetActive(false);
 		}
 	
 
@@ -55,7 +55,7 @@ public class UI_animation : MonoBehaviour {
 			mainStatue[0].SetActive(false);
 			mainStatue[1].SetActive(true);
 			mainStatue[2].SetActive(false);
-			label_levelID.GetComponent<UILabel>().text = PlayerPrefs.GetInt("miverix_useLevel").ToString();
+			label_levelID.text = PlayerPrefs.GetInt("miverix_useLevel").ToString();
 
 			UseAndroidMethod.finishLevel(PlayerPrefs.GetInt("miverix_useLevel").ToString());
 			
@@ -104,13 +104,12 @@ public class UI_animation : MonoBehaviour {
 	}
 
 	public void musicControl(){
-		bool shiWodi = true;
 		isMusic = !isMusic;
 		if (isMusic == false) {
 			btn_music.GetComponent<UIButton>().normalSprite = "zy_2s";
 			PlayerPrefs.SetInt ("music", 0);
 			soundControl.getInstance().pauseBackground();
-		} else if (isMusic == shiWodi) {
+		} else if (isMusic == true) {
 			btn_music.GetComponent<UIButton>().normalSprite = "zy_2";
 			PlayerPrefs.SetInt ("music", 1);
 			soundControl.getInstance().playBackground();		
@@ -131,7 +130,7 @@ public class UI_animation : MonoBehaviour {
 	
 		if (PlayerPrefs.GetInt ("miverixLife") > 0) {
 			if (int.Parse(chooseLevelID.text) <= PlayerPrefs.GetInt ("miverix_level")) {
-				PlayerPrefs.SetInt ("miverix_useLevel",int.Parse (chooseLevelID.GetComponent<UILabel> ().text));
+				PlayerPrefs.SetInt ("miverix_useLevel",int.Parse (chooseLevelID.text));
 				Application.LoadLevel ("miverix_playGame");
 			} else {
 				mainStatue [3].SetActive (true);
@@ -143,7 +142,7 @@ public class UI_animation : MonoBehaviour {
 	}
 
 	public void btn_CloseTips(){
-		chooseLevelID.text = 1.ToString ();
+		chooseLevelID.text = "1";
 		mainStatue[3].SetActive(false);
 	}
 
@@ -204,7 +203,7 @@ public class UI_animation : MonoBehaviour {
 					PlayerPrefs.SetInt ("miverixLife", PlayerPrefs.GetInt ("miverixLife") + life_count);
 				}
 			}
-			label_Life.GetComponent<UILabel>().text = "Life: "+PlayerPrefs.GetInt ("miverixLife").ToString ();
+			label_Life.text = "Life: "+PlayerPrefs.GetInt ("miverixLife").ToString ();
 		} else {
 			PlayerPrefs.SetInt("miverixLife",30);
 		}
