@@ -18,7 +18,7 @@ public class miverix_playgame : MonoBehaviour {
 	public GameObject[] outsmallballs;//存储外圈小球
 	public GameObject[] insmallballs;//存储内圈小球
 	public int forTimeID=1;//循环time1次数的id
-	private int forAngeleID=1;//循环angleSpeed次数的id
+	private int forAngleID=1;//循环angleSpeed次数的id
 	public const int miverix_maxLevel = 500;//总关卡
 	public static miverix_playgame _playgame;//单例
 	public GameObject[] reverseDIRBalls;//反向小球
@@ -58,7 +58,7 @@ public class miverix_playgame : MonoBehaviour {
 	public int emitID;
 	public bool isadmob;
 	public UILabel Ltime;
-	private bool _sidead=false;
+	private bool _isTimeOver=false;
 	void Awake(){
 		Application.targetFrameRate=200;
 		// The level to play is read from "miverix_useLevel"; gotoMenu advances it after a win.
@@ -96,22 +96,22 @@ public class miverix_playgame : MonoBehaviour {
 		if(inballsNum!=0){
 			float degree=360f/inballsNum;
 			for(int i=1;i<=inballsNum;i++){
-				GameObject gameObject;
+				GameObject ball;
 				if(i==1){
-					gameObject=Instantiate(inballprefabs,new Vector3(0,inballDistance,0),Quaternion.Euler(0,0,0));
-					gameObject.GetComponent<miverix_smallBall>().outBalls=false;
-					gameObject.transform.parent=parentBall.transform;
-					GLline.getInstance().smallSphere.Add(gameObject);
+					ball=Instantiate(inballprefabs,new Vector3(0,inballDistance,0),Quaternion.Euler(0,0,0));
+					ball.GetComponent<miverix_smallBall>().outBalls=false;
+					ball.transform.parent=parentBall.transform;
+					GLline.getInstance().smallSphere.Add(ball);
 				}else{
 					// Rotates the point (0, inballDistance) clockwise by degree*(i-1);
 					// 0.0174532925 converts degrees to radians. The ball is also turned by the
 					// same angle so it faces the centre.
-					gameObject=Instantiate(inballprefabs,new Vector3(Mathf.Cos(-0.0174532925f*degree*(i-1))*0-inballDistance*Mathf.Sin(-0.0174532925f*degree*(i-1)),inballDistance*Mathf.Cos(-0.0174532925f*degree*(i-1)),0),Quaternion.Euler(0,0,-degree*(i-1)));
-					gameObject.GetComponent<miverix_smallBall>().outBalls=false;
-					gameObject.transform.parent=parentBall.transform;
-					GLline.getInstance().smallSphere.Add(gameObject);
+					ball=Instantiate(inballprefabs,new Vector3(Mathf.Cos(-0.0174532925f*degree*(i-1))*0-inballDistance*Mathf.Sin(-0.0174532925f*degree*(i-1)),inballDistance*Mathf.Cos(-0.0174532925f*degree*(i-1)),0),Quaternion.Euler(0,0,-degree*(i-1)));
+					ball.GetComponent<miverix_smallBall>().outBalls=false;
+					ball.transform.parent=parentBall.transform;
+					GLline.getInstance().smallSphere.Add(ball);
 				}
-				gameObject.GetComponentInChildren<SpriteRenderer>().sprite=images[6];
+				ball.GetComponentInChildren<SpriteRenderer>().sprite=images[6];
 			}
 		}
 		GameState.m_currentState=GameState._currentState.PlayGame;
@@ -284,7 +284,7 @@ public class miverix_playgame : MonoBehaviour {
 				// every PlayGame frame even when there is no time limit.
 				if(int.Parse(Ltime.text)==0){
 					GameState.m_currentState=GameState._currentState.Dead;
-					_sidead=true;
+					_isTimeOver=true;
 					// isadmob makes the lose sound play once, whichever path ends the round first.
 					if(isadmob==false){
 						soundControl.getInstance().playLose();
@@ -303,7 +303,7 @@ public class miverix_playgame : MonoBehaviour {
 	}
 	public void discoverSuccess(){
 		// A round already lost to the time limit cannot then count as a win.
-		if(_sidead==false){
+		if(_isTimeOver==false){
 			// The round is won only when the last queued ball has landed.
 			if(outsmallballs[outballsNum-1].GetComponent<miverix_smallBall>().isSuccess){
 				if(GameState.m_currentState==GameState._currentState.PlayGame){
@@ -397,9 +397,9 @@ public class miverix_playgame : MonoBehaviour {
 					time1[forTimeID-1]=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					forTimeID++;
 				}
-				if (xn2.Name == "angleSpeed"+forAngeleID&&forAngeleID<=changCount) {
-					angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
-					forAngeleID++;
+				if (xn2.Name == "angleSpeed"+forAngleID&&forAngleID<=changCount) {
+					angleSpeed[forAngleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
+					forAngleID++;
 				}
 				if (xn2.Name == "originBall") {
 					inballsNum = int.Parse (xn2.InnerText);
@@ -467,11 +467,11 @@ public class miverix_playgame : MonoBehaviour {
 					if (xn2.Name == "angleSpeedmin") {
 						// In mode 3 the min/max pairs fill the next two slots, which needs
 						// changCount to allow room for them.
-						angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
-						forAngeleID++;
+						angleSpeed[forAngleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
+						forAngleID++;
 					}
 					if (xn2.Name == "angleSpeedmax") {
-						angleSpeed[forAngeleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
+						angleSpeed[forAngleID-1] =float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
 					}
 					if(xn2.Name=="timemin"){
 						time1[forTimeID-1]=float.Parse(xn2.InnerText,CultureInfo.InvariantCulture);
