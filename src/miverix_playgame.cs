@@ -103,10 +103,9 @@ public class miverix_playgame : MonoBehaviour {
 					ball.transform.parent=parentBall.transform;
 					GLline.getInstance().smallSphere.Add(ball);
 				}else{
-					// Rotates the point (0, inballDistance) clockwise by degree*(i-1);
-					// 0.0174532925 converts degrees to radians. The ball is also turned by the
-					// same angle so it faces the centre.
-					ball=Instantiate(inballprefabs,new Vector3(Mathf.Cos(-0.0174532925f*degree*(i-1))*0-inballDistance*Mathf.Sin(-0.0174532925f*degree*(i-1)),inballDistance*Mathf.Cos(-0.0174532925f*degree*(i-1)),0),Quaternion.Euler(0,0,-degree*(i-1)));
+					// Rotates the point (0, inballDistance) clockwise by degree*(i-1); the ball is
+					// also turned by the same angle so it faces the centre.
+					ball=Instantiate(inballprefabs,new Vector3(-inballDistance*Mathf.Sin(-Mathf.Deg2Rad*degree*(i-1)),inballDistance*Mathf.Cos(-Mathf.Deg2Rad*degree*(i-1)),0),Quaternion.Euler(0,0,-degree*(i-1)));
 					ball.GetComponent<miverix_smallBall>().outBalls=false;
 					ball.transform.parent=parentBall.transform;
 					GLline.getInstance().smallSphere.Add(ball);
@@ -153,14 +152,14 @@ public class miverix_playgame : MonoBehaviour {
 										if(delayReplaceNum==0){
 											// emitID only advances inside delayEmit, so during the
 											// delay emitID still points at the ball in flight.
-											Invoke("delayEmit",(float)delayTime);
+											Invoke("delayEmit",delayTime);
 											delayReplaceNum=1;
 										}else{
 											delayEmit();
 											delayReplaceNum=0;
 										}
 									}else{
-										Invoke("delayEmit",(float)delayTime);
+										Invoke("delayEmit",delayTime);
 									}
 								}else{
 									delayEmit();
@@ -176,14 +175,14 @@ public class miverix_playgame : MonoBehaviour {
 								if(Isdelay){
 									if(IsdelayReplace){
 										if(delayReplaceNum==0){
-											Invoke("delayEmit",(float)delayTime);
+											Invoke("delayEmit",delayTime);
 											delayReplaceNum=1;
 										}else{
 											delayEmit();
 											delayReplaceNum=0;
 										}
 									}else{
-										Invoke("delayEmit",(float)delayTime);
+										Invoke("delayEmit",delayTime);
 									}
 								}else{
 									delayEmit();
@@ -220,14 +219,14 @@ public class miverix_playgame : MonoBehaviour {
 						if(Isdelay){
 							if(IsdelayReplace){
 								if(delayReplaceNum==0){
-									Invoke("delayEmit",(float)delayTime);
+									Invoke("delayEmit",delayTime);
 									delayReplaceNum=1;
 								}else{
 									delayEmit();
 									delayReplaceNum=0;
 								}
 							}else{
-								Invoke("delayEmit",(float)delayTime);
+								Invoke("delayEmit",delayTime);
 							}
 						}else{
 							delayEmit();
@@ -240,14 +239,14 @@ public class miverix_playgame : MonoBehaviour {
 						if(Isdelay){
 							if(IsdelayReplace){
 								if(delayReplaceNum==0){
-									Invoke("delayEmit",(float)delayTime);
+									Invoke("delayEmit",delayTime);
 									delayReplaceNum=1;
 								}else{
 									delayEmit();
 									delayReplaceNum=0;
 								}
 							}else{
-								Invoke("delayEmit",(float)delayTime);
+								Invoke("delayEmit",delayTime);
 							}
 						}else{
 							delayEmit();
@@ -378,7 +377,7 @@ public class miverix_playgame : MonoBehaviour {
 		XmlNodeList nodes = xmlDoc.SelectSingleNode("plist").ChildNodes;  
 		foreach (XmlElement xn1 in nodes)  {  
 			if(xn1.Name=="mode"){
-				modeType=int.Parse(xn1.GetAttribute("id").ToString());
+				modeType=int.Parse(xn1.GetAttribute("id"));
 			}
 			foreach (XmlElement xn2 in xn1.ChildNodes) {
 				if (xn2.Name == "ChangeCount") {
