@@ -14,7 +14,7 @@ public class miverix_smallBall : MonoBehaviour {
 	public GameObject target;//父级物体
 	private float _delTime;//小球向后移动的时间
 	private float inballDistance;//内圈小球的半径
-	private bool isFristIN;//第一次执行，用于设置这个小球是大球父物体的子物体
+	private bool isFirstIn;//第一次执行，用于设置这个小球是大球父物体的子物体
 	private bool isOrthographicSize;//判断是否要给camear进行拉长视野
 	private float _Orthographic;//camera视野拉长差值过程
 	void Start () {
@@ -31,7 +31,7 @@ public class miverix_smallBall : MonoBehaviour {
 			_Orthographic+=Time.deltaTime;
 			// Lerp with a growing t moves the camera to size 4 in about 0.2s; the block below
 			// stops it after 0.3s.
-			miverix_playgame.getInstance()._camera.GetComponent<Camera>().orthographicSize=Mathf.Lerp(miverix_playgame.getInstance()._camera.GetComponent<Camera>().orthographicSize,(float)4f,_Orthographic*5f);
+			miverix_playgame.getInstance()._camera.GetComponent<Camera>().orthographicSize=Mathf.Lerp(miverix_playgame.getInstance()._camera.GetComponent<Camera>().orthographicSize,4f,_Orthographic*5f);
 		}
 		if(_Orthographic>=0.3f){
 			isOrthographicSize=false;
@@ -53,8 +53,8 @@ public class miverix_smallBall : MonoBehaviour {
 		//如果小球是内圈成功的小球
 		if(outBalls==false){
 			//使其成为大球的子物体
-			if(isFristIN==false){
-				isFristIN=true;
+			if(isFirstIn==false){
+				isFirstIn=true;
 				transform.parent=target.transform;
 			}
 			if(scaleTime>0){
@@ -102,12 +102,12 @@ public class miverix_smallBall : MonoBehaviour {
 				if(miverix_playgame.getInstance().IsReverseDIR){
 					// Reverse mode adds a mirrored ball at the bottom of the ring; reverseDIRBalls
 					// holds outballsNum, one for each ball fired.
-					GameObject _object=Instantiate(miverix_playgame.getInstance().inballprefabs,new Vector3(0,-miverix_playgame.getInstance().inballDistance,0),Quaternion.Euler(0,0,180));//创建一个反向小球
-					GLline.getInstance().smallSphere.Add(_object);//延长相连接的线
-					miverix_playgame.getInstance().reverseDIRBalls[miverix_playgame.getInstance().reverseDIRBallsCount]=_object;
+					GameObject reverseBall=Instantiate(miverix_playgame.getInstance().inballprefabs,new Vector3(0,-miverix_playgame.getInstance().inballDistance,0),Quaternion.Euler(0,0,180));//创建一个反向小球
+					GLline.getInstance().smallSphere.Add(reverseBall);//延长相连接的线
+					miverix_playgame.getInstance().reverseDIRBalls[miverix_playgame.getInstance().reverseDIRBallsCount]=reverseBall;
 					miverix_playgame.getInstance().reverseDIRBallsCount++;
-					_object.GetComponent<miverix_smallBall>().outBalls=false;
-					_object.transform.parent=miverix_playgame.getInstance().parentBall.transform;
+					reverseBall.GetComponent<miverix_smallBall>().outBalls=false;
+					reverseBall.transform.parent=miverix_playgame.getInstance().parentBall.transform;
 				}
 				if(miverix_playgame.getInstance().modeType==3){
 					miverix_playgame.getInstance().modetype3ID++;
@@ -136,7 +136,7 @@ public class miverix_smallBall : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D other){
 		// Touching any ball already on the ring ends the round.
-		if(other.GetComponent<Collider2D>().tag=="inBall"){
+		if(other.tag=="inBall"){
 			GameState.m_currentState=GameState._currentState.Dead;
 			isSuccess=true;
 			isTranslate=false;
