@@ -32,13 +32,13 @@ public class loading : MonoBehaviour {
             {
                 int hour = DateTime.Now.Hour;
                 int oldHour = PlayerPrefs.GetInt("overHour");
-                int dd = hour - oldHour;
-                if (dd >= 3)//跨过3个小时-(生命加满)
+                int passedHours = hour - oldHour;
+                if (passedHours >= 3)//跨过3个小时-(生命加满)
                 {
                     PlayerPrefs.SetInt("miverixLife", 30);
                     PlayerPrefs.SetInt("lifeOver", 0);
                 }
-                else if (dd == 2)//跨过两个小时，（加20）
+                else if (passedHours == 2)//跨过两个小时，（加20）
                 {
                     PlayerPrefs.SetInt("miverixLife", PlayerPrefs.GetInt("miverixLife") + 20);
                     if (PlayerPrefs.GetInt("miverixLife") > 30)
@@ -52,7 +52,7 @@ public class loading : MonoBehaviour {
                         PlayerPrefs.SetInt("lifeOver", 1);
                     }
                 }
-                else if (dd == 1)//跨过一个小时（加10）
+                else if (passedHours == 1)//跨过一个小时（加10）
                 {
                     PlayerPrefs.SetInt("miverixLife", PlayerPrefs.GetInt("miverixLife") + 10);
                     if (PlayerPrefs.GetInt("miverixLife") > 30)
