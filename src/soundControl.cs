@@ -17,7 +17,7 @@ public class soundControl : MonoBehaviour {
 	public bool isAdShow=true;
 	public int buyType;
 	public int _adCount;
-	public static soundControl m_soundCountrol;
+	public static soundControl m_soundControl;
 	private float adtime;
 	void Start () {
 		DontDestroyOnLoad(gameObject);
@@ -27,7 +27,7 @@ public class soundControl : MonoBehaviour {
 		}else{
 			backgroundMusicTurnOff=true;
 		}
-		m_soundCountrol=this;
+		m_soundControl=this;
 		menuBackgroundSource=gameObject.AddComponent<AudioSource>();
 		menuBackgroundSource.clip=menu_background;
 		menuBackgroundSource.volume=1.0f;
@@ -92,6 +92,6 @@ public class soundControl : MonoBehaviour {
 		}
 	}
 	public static soundControl getInstance(){
-		return m_soundCountrol;
+		return m_soundControl;
 	}
 }
