@@ -85,9 +85,9 @@ public class UI_animation : MonoBehaviour {
 		}
 		
 		if (PlayerPrefs.GetInt ("isNoADs") == 0) {
-			btnCloseADS.gameObject.SetActive(true);
+			btnCloseADS.SetActive(true);
 		} else {
-			btnCloseADS.gameObject.SetActive(false);
+			btnCloseADS.SetActive(false);
 		}
 		
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
@@ -221,7 +221,7 @@ public class UI_animation : MonoBehaviour {
 			break;
 		case 2:
 			PlayerPrefs.SetInt ("isNoADs", 1);
-			btnCloseADS.gameObject.SetActive(false);
+			btnCloseADS.SetActive(false);
 			cleanLIfe();
 			UseAndroidMethod.destroyBanner();
 			break;

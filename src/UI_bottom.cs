@@ -23,7 +23,7 @@ public class UI_bottom : MonoBehaviour {
 			
 		}else if(isDown==true){
 			if(transform.position.x>=1.2f){
-				Destroy(transform.gameObject);
+				Destroy(gameObject);
 			}
 		}
 	}

@@ -4,7 +4,7 @@ public class UmengManager : MonoBehaviour {
 	private bool isPause = true; 
 	
 	void Start () {
-		DontDestroyOnLoad (transform.gameObject);
+		DontDestroyOnLoad (gameObject);
 		Umeng.Analytics.onResume(Umeng.Analytics.AppKey , Umeng.Analytics.ChannelId);
 	}
 

@@ -50,7 +50,6 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
             Engine.objects.Add(this);
         }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value) { active = value; }
